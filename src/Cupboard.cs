@@ -14,10 +14,9 @@ public class Cupboard : MonoBehaviour {
 
   void Start() {
     isEnded = true;
-    // Hinge points sit 0.55 units to each side of the doors, in local space, but RotateAround
-    // treats them as world positions.
-    pointDoor1 = new Vector3(door1.localPosition.x + 0.55f, door1.localPosition.y, door1.localPosition.z);
-    pointDoor2 = new Vector3(door2.localPosition.x - 0.55f, door2.localPosition.y, door2.localPosition.z);
+    // Hinge points sit 0.55 units to each side of the doors, in world space for RotateAround.
+    pointDoor1 = new Vector3(door1.position.x + 0.55f, door1.position.y, door1.position.z);
+    pointDoor2 = new Vector3(door2.position.x - 0.55f, door2.position.y, door2.position.z);
   }
 
   void Update() {

@@ -3,18 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-[System.Serializable]
-public class LanguageDictionary
-{
-  public string[] fear;
-  public string[] volume;
-  public string[] sensitivity;
-  public string[] language;
-  public string[] goToMenu;
-  public string[] backToGame;
-  public string[] gameOver;
-}
-
 public class GlobalVariables : MonoBehaviour {
 
   public bool isAndroid;
@@ -41,7 +29,7 @@ public class GlobalVariables : MonoBehaviour {
   public float timeMonsterSeePlayer = -1f;
   public float moveAxisX;   // joystick X,Y axis for mobile devices
   public float moveAxisY;
-  public bool shift;        // run button for mobile devices
+  public bool shift;        // left shift key: slow walking
   public bool control;      // run button for mobile devices or left control key
   public float volume = 0.5f;         // game audio volume
   public float fear;        // main progress bar

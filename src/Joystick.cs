@@ -49,6 +49,7 @@ public class Joystick : MonoBehaviour {
       globalVariables.moveAxisX = Input.GetAxisRaw("Horizontal");
       globalVariables.moveAxisY = Input.GetAxisRaw("Vertical");
       globalVariables.control = Input.GetKey(KeyCode.LeftControl);
+      globalVariables.shift = Input.GetKey(KeyCode.LeftShift);
     }
   }
 }

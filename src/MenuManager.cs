@@ -42,6 +42,9 @@ public class MenuManager : MonoBehaviour
     [SerializeField]
     private LanguageDictionary dictionary;
 
+    [SerializeField]
+    private string recordsUrl = "https://script.google.com/macros/s/YOUR_SCRIPT_ID/exec";
+
     private int language;
 
     private int monsterI;
@@ -106,6 +109,7 @@ public class MenuManager : MonoBehaviour
 
         monsterImg.sprite = monsters[monsterI];
         playTxt.text = dictionary.play[language];
+        StartCoroutine(GetData());
     }
 
     private void Update()
@@ -206,7 +210,7 @@ public class MenuManager : MonoBehaviour
         string record0 = PlayerPrefs.GetInt("RecordPoints0").ToString();
         string record1 = PlayerPrefs.GetInt("RecordPoints1").ToString();
         string record2 = PlayerPrefs.GetInt("RecordPoints2").ToString();
-        string url = "https://script.google.com/macros/s/YOUR_SCRIPT_ID/exec?number=" + world + "&monster1=" + record0 + "&monster2=" + record1 + "&monster3=" + record2;
+        string url = recordsUrl + "?number=" + world + "&monster1=" + record0 + "&monster2=" + record1 + "&monster3=" + record2;
         UnityWebRequest www = UnityWebRequest.Get(url);
         yield return www.SendWebRequest();
         if (www.isNetworkError || www.isHttpError || www.downloadHandler.text == "0")

@@ -5,13 +5,14 @@ using UnityEngine.UI;
 
 // The night: the player starts at the origin of the office (z below 6), facing the hall (+z).
 // Each target stands at the camera's height (3.33) in its own direction, given as the turn in
-// degrees to the right that aims at it (README lists them).
+// degrees to the right that aims at it (README lists them). Each stands half a degree past its
+// turn: aimed exactly, the view's cosine can round above 1, which the scripts' checks exclude.
 public static partial class Scenes
 {
     const float Eye = 3.33f;
 
     static Vector3 Around(float turn, float distance) =>
-        new Vector3(Mathf.Sin(turn * Mathf.Deg2Rad) * distance, Eye, Mathf.Cos(turn * Mathf.Deg2Rad) * distance);
+        new Vector3(Mathf.Sin((turn + 0.5f) * Mathf.Deg2Rad) * distance, Eye, Mathf.Cos((turn + 0.5f) * Mathf.Deg2Rad) * distance);
 
     static GameObject Place(string name, Vector3 at, int layer = 0, Transform parent = null) => Make(name, parent, at.x, at.y, at.z, layer);
 

@@ -82,5 +82,25 @@ public class Session
         }
     }
 
+    public void Turn(float heading)
+    {
+        float turn = ((heading - Rotation("Player").y) % 360 + 540) % 360 - 180;
+        Do("look " + turn.ToString(CultureInfo.InvariantCulture) + " 0");
+    }
+
+    public static readonly string[] Boosters = { "Chocolate", "Tracker", "Transformator" };
+    public string[] BoostersShown => Boosters.SelectMany(b => Do("where " + b + "(Clone)").Split('\n')).Where(l => l.Contains(" active ")).ToArray();
+    public string Booster => Boosters.FirstOrDefault(b => !Where(b + "(Clone)").StartsWith("no "));
+
+    // Opens the drawer that holds the booster, then takes it.
+    public void TakeBooster(string booster)
+    {
+        Vector3 at = Position(booster + "(Clone)");
+        Aim(Enumerable.Range(1, 8).Select(i => "Drawer" + i).First(d => Flat(Position(d), at) < 0.01f));
+        Do("mouse", "wait 0.6", "mouse", "wait 0.05");
+    }
+
+    public static T Component<T>(string name) => GameObject.Find(name).GetComponent<T>();
+
     public float Points => float.Parse(Text("Points").Replace(" ", ""));
 }

@@ -4,6 +4,8 @@ using Xunit;
 
 public class GameTests
 {
+    static string Animation(string monster) => Session.Component<Animation>(monster).current;
+
     [Fact]
     public void ABrokenSwitchRaisesFearUntilAimAndClickTurnItBackOn()
     {
@@ -26,11 +28,6 @@ public class GameTests
         s.Do("wait 5");
         Assert.True(s.Field("FearBar", "fill") < fear);
     }
-}
-
-public class NightTests
-{
-    static string Animation(string monster) => Session.Component<Animation>(monster).current;
 
     [Fact]
     public void TheClockCountsPointsAndTimeUntilVictoryAtSixMinutes()
@@ -191,6 +188,8 @@ public class NightTests
         float fear = s.Field("FearBar", "fill");
         s.TakeBooster(booster);
         Assert.Single(s.BoostersShown);
+        s.Aim("Box");
+        Assert.Equal("CLICK TO TAKE", s.Text("Cursor"));
         Assert.Equal("+ 1 000", s.Text("AddPoints(Clone)"));
         if (booster == "Chocolate")
             Assert.Equal(Mathf.Max(0, fear - 0.2f), s.Field("FearBar", "fill"), 2);

@@ -137,7 +137,7 @@ namespace UnityEngine
                 if (!(body is CharacterController) && body.GetComponent<Rigidbody>() == null) continue;
                 foreach (Collider trigger in all)
                 {
-                    if (!trigger.isTrigger || trigger.gameObject == body.gameObject || !trigger.gameObject.activeInHierarchy) continue;
+                    if (!trigger.isTrigger || trigger.gameObject == body.gameObject) continue;
                     if (Overlap(body.Min(body.transform.position), body.Max(body.transform.position), trigger.Min(trigger.transform.position), trigger.Max(trigger.transform.position)))
                         Engine.Send(body.gameObject, m => m.triggerStay?.Invoke(trigger));
                 }

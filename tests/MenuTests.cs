@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -82,10 +83,12 @@ public class MenuTests
         s.Do("wait 1");
         string[] clones = s.Do("where Firework(Clone)").Trim().Split('\n');
         Assert.InRange(clones.Length, 9, 10);
-        Vector3 first = s.Position("Firework(Clone)");
-        Assert.True(first.y < 5.5f - 1.5f);
+        Vector3[] fireworks = clones.Select(c => Session.Numbers(c, "position")).ToArray();
+        Assert.True(fireworks.Select(f => f.x).Distinct().Count() > 5);
+        Assert.All(fireworks, f => Assert.InRange(f.x, -10, 9.9f));
+        Assert.True(fireworks[0].y < 5.5f - 1.5f);
+        Assert.Equal(5.5f, fireworks[^1].y, 2);
         Assert.NotEqual(Vector3.zero.ToString(), s.Rotation("Firework(Clone)").ToString());
-        Assert.Equal(3, s.Position("Firework").y, 1);
         s.Do("wait 5.8");
         Assert.Equal("Win", s.Scene);
         s.Do("wait 0.4");

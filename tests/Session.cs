@@ -47,7 +47,7 @@ public class Session
     public Vector3 Position(string name) => Numbers(Where(name), "position");
     public Vector3 Rotation(string name) => Numbers(Where(name), "rotation");
 
-    static Vector3 Numbers(string line, string word)
+    public static Vector3 Numbers(string line, string word)
     {
         string[] n = line.Substring(line.IndexOf(word + " (") + word.Length + 2).Split(')')[0].Split(", ");
         return new Vector3(float.Parse(n[0]), float.Parse(n[1]), float.Parse(n[2]));

@@ -87,12 +87,7 @@ public static partial class Scenes
         Set(settings, "globalVariables", global);
         Set(settings, "settingsObj", panel);
         Press("Pause", settings.OnSettingsOpen);
-        Set(global, "volumeText", Label("VolumeLabel", "VOLUME", panel.transform));
-        Set(settings, "volume", Slide("Volume", 0.5f, settings.OnVolumeChanged, panel.transform));
-        Set(global, "sensitivityText", Label("SensitivityLabel", "SENSITIVITY", panel.transform));
-        Set(settings, "sensitivity", Slide("Sensitivity", 1, settings.OnSensitivityChanged, panel.transform));
-        Set(global, "languageText", Label("LanguageLabel", "LANGUAGE", panel.transform));
-        Set(global, "languageDropdown", Choice("Language", global.OnLanguageChanged, panel.transform));
+        SettingsRows(settings, global, global.OnLanguageChanged, panel.transform);
         Set(global, "backToGameText", Label("BackToGameLabel", "BACK TO GAME", Press("BackToGame", settings.OnSettingsClose, panel.transform).transform));
         Set(global, "backToMenuText", Label("BackToMenuLabel", "BACK TO MENU", Press("BackToMenu", settings.BackToMenu, panel.transform).transform));
 

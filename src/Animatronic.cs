@@ -60,7 +60,8 @@ public class Animatronic : MonoBehaviour {
     navMeshAgent = GetComponent<NavMeshAgent>();
 
     destinationNumber = Random.Range(0, destinations.Length);
-    myDestination = destinations[destinationNumber];
+    myDestination = new GameObject("Destination").transform;
+    myDestination.position = destinations[destinationNumber].position;
     navMeshAgent.destination = myDestination.position;
     anim.Play("Walk");
   }
@@ -80,8 +81,7 @@ public class Animatronic : MonoBehaviour {
       anim.Play(nowAnimStr);
     }
 
-    // While the player is seen, the shared destination transform is dragged onto the player, which
-    // also moves that patrol point itself.
+    // While the player is seen, the monster's own destination transform is dragged onto the player.
     if (!cantMonsterSeePlayer || gameOver) {
       myDestination.position = new Vector3(player.position.x, player.position.y, player.position.z);
       navMeshAgent.destination = myDestination.position;
@@ -181,8 +181,8 @@ public class Animatronic : MonoBehaviour {
   }
 
   /// <summary>
-  /// Copies the position into myDestination, so the patrol point shared with the chase logic is
-  /// overwritten, not replaced.
+  /// Copies the position into myDestination, the monster's own target that the chase logic also
+  /// moves; the patrol points stay where they are.
   /// </summary>
   void SetDestination(Transform destination) {
     float X = destination.position.x;

@@ -85,6 +85,7 @@ public class Booster : MonoBehaviour {
       globalVariables.canMonsterSeePlayer = false;
     }
     globalVariables.objectDistance = 100;
+    globalVariables.FreeShelf(place);
     place = null;
     globalVariables.AddPoints(1000);
     Destroy(tr.gameObject);

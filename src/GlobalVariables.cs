@@ -301,19 +301,23 @@ public class GlobalVariables : MonoBehaviour {
   IEnumerator BoostersGenerator() {
     int boosterI = Random.Range(0, boosters.Length);
     int shelfI = Random.Range(0, shelfs.Length);
-    // Waits a frame per try until a free shelf is found; with every shelf taken this loops
-    // forever.
+    // Waits a frame per try until a free shelf is found; with every shelf taken this waits until
+    // a booster is taken.
     while (!freeShelfs[shelfI]) {
       shelfI = Random.Range(0, shelfs.Length);
       yield return null;
     }
     freeShelfs[shelfI] = false;
-    // The booster follows its Shelf through place; its shelf flag is never set back to free.
+    // The booster follows its Shelf through place; taking it sets its shelf flag back to free.
     Instantiate(boosters[boosterI], shelfs[shelfI].transform.position, Quaternion.identity).GetComponent<Booster>().place
         = shelfs[shelfI].GetComponent<Shelf>();
 
     yield return new WaitForSeconds(45f);
     StartCoroutine(BoostersGenerator());
+  }
+
+  public void FreeShelf(Shelf shelf) {
+    freeShelfs[System.Array.IndexOf(shelfs, shelf.gameObject)] = true;
   }
 
   public void OnGameButtonDown() {  // mobile game button

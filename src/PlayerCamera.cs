@@ -131,6 +131,7 @@ public class PlayerCamera : MonoBehaviour
                 {
                     globalVariables.getObject.transform.gameObject.GetComponent<Booster>().Activate();
                 }
+                cursorText.text = globalVariables.dictionary.take[globalVariables.language];
                 gameImage.sprite = take;
                 gameImage.gameObject.SetActive(true);
 

@@ -30,6 +30,7 @@ public class TimeManager : MonoBehaviour
         {
             print("Win");
             Application.LoadLevel("Win");
+            yield break;
         }
         time += 1;
 

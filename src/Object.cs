@@ -146,8 +146,7 @@ public class Object : MonoBehaviour
             float dx = tr.position.x - playerCamera.transform.position.x;
             float dy = tr.position.y - playerCamera.transform.position.y;
             float dz = tr.position.z - playerCamera.transform.position.z;
-            // len is squared distance, so the check len < 64 means within 8 units, matching
-            // MAX_DISTANCE.
+            // len is squared distance, compared with the square of MAX_DISTANCE.
             float len = dx * dx + dy * dy + dz * dz;
             int layerMask = 9;
             bool ray;
@@ -167,7 +166,7 @@ public class Object : MonoBehaviour
 
                 // cos at least 0.95 means the item lies within roughly 18 degrees of the camera's
                 // forward.
-                if (len < 64 && ray && cos <= maxDist && cos >= minDist)
+                if (len < MAX_DISTANCE * MAX_DISTANCE && ray && cos <= maxDist && cos >= minDist)
                 {
                     globalVariables.objectDistance = len;
                 }
@@ -182,7 +181,7 @@ public class Object : MonoBehaviour
             {
                 // An item takes over the target only when closer than the current one, so the
                 // nearest visible item wins.
-                if (len < globalVariables.objectDistance && len < 64 && cos <= maxDist && cos >= minDist)
+                if (len < globalVariables.objectDistance && len < MAX_DISTANCE * MAX_DISTANCE && cos <= maxDist && cos >= minDist)
                 {
                     ray = !Physics.Linecast(playerTr.position, tr.position, layerMask);
                     if (ray)

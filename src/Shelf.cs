@@ -102,9 +102,8 @@ public class Shelf : MonoBehaviour
         if (globalVariables.getObject == tr.gameObject)
         {
             bool raycastBool = !Physics.Linecast(playerTr.position, tr.position, layerMask);
-            // 49 is the squared 7-unit reach; leaving range or view releases the target by writing
-            // 100.
-            if (sqrdLen < 49f && raycastBool && dot <= pointOne && dot >= pointTwo)
+            // Leaving range or view releases the target by writing 100.
+            if (sqrdLen < MAX_DISTANCE * MAX_DISTANCE && raycastBool && dot <= pointOne && dot >= pointTwo)
             {
                 globalVariables.objectDistance = sqrdLen;
             }
@@ -115,7 +114,7 @@ public class Shelf : MonoBehaviour
         {
             // Claims the target only if closer than the current one, so the nearest visible object
             // wins.
-            if (sqrdLen < globalVariables.objectDistance && sqrdLen < 49f && dot <= pointOne && dot >= pointTwo)
+            if (sqrdLen < globalVariables.objectDistance && sqrdLen < MAX_DISTANCE * MAX_DISTANCE && dot <= pointOne && dot >= pointTwo)
             {
                 bool raycastBool = !Physics.Linecast(playerTr.position, tr.position, layerMask);
                 if (raycastBool)

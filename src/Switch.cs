@@ -92,7 +92,7 @@ public class Switch : MonoBehaviour
             if (globalVariables.getObject == gameSwitch.transform.gameObject)
             {
                 bool raycastBool = !Physics.Linecast(player.position, gameSwitch.transform.position, layerMask);
-                if (sqrdLen < 49f && raycastBool && dot <= pointOne && dot >= pointTwo)
+                if (sqrdLen < MAX_DISTANCE * MAX_DISTANCE && raycastBool && dot <= pointOne && dot >= pointTwo)
                 {
                     globalVariables.objectDistance = sqrdLen;
                 }
@@ -102,7 +102,7 @@ public class Switch : MonoBehaviour
             else
             {
                 // Only off switches can be targeted; an on switch releases the target below.
-                if (sqrdLen < globalVariables.objectDistance && sqrdLen < 49f && dot <= pointOne && dot >= pointTwo && !Physics.Linecast(player.position, gameSwitch.transform.position, layerMask))
+                if (sqrdLen < globalVariables.objectDistance && sqrdLen < MAX_DISTANCE * MAX_DISTANCE && dot <= pointOne && dot >= pointTwo && !Physics.Linecast(player.position, gameSwitch.transform.position, layerMask))
                 {
                     globalVariables.getObject = gameSwitch.transform.gameObject;
                     globalVariables.objectDistance = sqrdLen;

@@ -185,10 +185,7 @@ public class Animatronic : MonoBehaviour {
   /// moves; the patrol points stay where they are.
   /// </summary>
   void SetDestination(Transform destination) {
-    float X = destination.position.x;
-    float Y = destination.position.y;
-    float Z = destination.position.z;
-    myDestination.position = new Vector3(X, Y, Z);
+    myDestination.position = new Vector3(destination.position.x, destination.position.y, destination.position.z);
     navMeshAgent.destination = myDestination.position;
   }
 

@@ -66,9 +66,9 @@ public class PlayerCamera : MonoBehaviour
 
             // getObject is only read when objectDistance is below 90; the shelf and switch scripts
             // write 100 to release it, which keeps this lookup from running on a stale target.
-            if (globalVariables.getObject.transform.gameObject.layer == switchObj)
+            if (globalVariables.getObject.layer == switchObj)
             {
-                Switch switchScript = globalVariables.getObject.transform.gameObject.GetComponent<Switch>();
+                Switch switchScript = globalVariables.getObject.GetComponent<Switch>();
                 if (!switchScript.isOn)
                 {
                     if (globalVariables.mouseDown)
@@ -96,9 +96,9 @@ public class PlayerCamera : MonoBehaviour
                     globalVariables.isMouseOnShelf = false;
                 }
             }
-            else if (globalVariables.getObject.transform.gameObject.layer == shelfObj)
+            else if (globalVariables.getObject.layer == shelfObj)
             {
-                Shelf shelfScript = globalVariables.getObject.transform.gameObject.GetComponent<Shelf>();
+                Shelf shelfScript = globalVariables.getObject.GetComponent<Shelf>();
                 if (globalVariables.mouseDown)
                 {
                     shelfScript.OpenClose();
@@ -113,11 +113,11 @@ public class PlayerCamera : MonoBehaviour
                 gameImage.gameObject.SetActive(true);
                 globalVariables.isMouseOnShelf = true;
             }
-            else if (globalVariables.getObject.transform.gameObject.layer == stoutObj && !globalVariables.handItem)
+            else if (globalVariables.getObject.layer == stoutObj && !globalVariables.handItem)
             {
                 if (globalVariables.mouseDown)
                 {
-                    globalVariables.getObject.transform.gameObject.GetComponent<Object>().Take();
+                    globalVariables.getObject.GetComponent<Object>().Take();
                 }
                 cursorText.text = globalVariables.dictionary.take[globalVariables.language];
                 gameImage.sprite = take;
@@ -125,11 +125,11 @@ public class PlayerCamera : MonoBehaviour
 
                 globalVariables.isMouseOnShelf = false;
             }
-            else if (globalVariables.getObject.transform.gameObject.layer == boosterObj)
+            else if (globalVariables.getObject.layer == boosterObj)
             {
                 if (globalVariables.mouseDown)
                 {
-                    globalVariables.getObject.transform.gameObject.GetComponent<Booster>().Activate();
+                    globalVariables.getObject.GetComponent<Booster>().Activate();
                 }
                 cursorText.text = globalVariables.dictionary.take[globalVariables.language];
                 gameImage.sprite = take;
@@ -223,7 +223,7 @@ public class PlayerCamera : MonoBehaviour
                 }
             }
             // вычисление поворота 
-            cameraRotationY += power * 1;
+            cameraRotationY += power;
 
             // чтобы x принимал числовые значения от -360 до 360
             cameraRotationY %= 360;

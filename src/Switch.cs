@@ -89,7 +89,7 @@ public class Switch : MonoBehaviour
                 dot = 1;
             }
 
-            if (globalVariables.getObject == gameSwitch.transform.gameObject)
+            if (globalVariables.getObject == gameSwitch)
             {
                 bool raycastBool = !Physics.Linecast(player.position, gameSwitch.transform.position, layerMask);
                 if (sqrdLen < MAX_DISTANCE * MAX_DISTANCE && raycastBool && dot <= pointOne && dot >= pointTwo)
@@ -104,14 +104,14 @@ public class Switch : MonoBehaviour
                 // Only off switches can be targeted; an on switch releases the target below.
                 if (sqrdLen < globalVariables.objectDistance && sqrdLen < MAX_DISTANCE * MAX_DISTANCE && dot <= pointOne && dot >= pointTwo && !Physics.Linecast(player.position, gameSwitch.transform.position, layerMask))
                 {
-                    globalVariables.getObject = gameSwitch.transform.gameObject;
+                    globalVariables.getObject = gameSwitch;
                     globalVariables.objectDistance = sqrdLen;
                 }
             }
         }
         else
         {
-            if (globalVariables.getObject == gameSwitch.transform.gameObject)
+            if (globalVariables.getObject == gameSwitch)
                 globalVariables.objectDistance = 100;
         }
     }

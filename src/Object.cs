@@ -141,8 +141,8 @@ public class Object : MonoBehaviour
         //проверка чтобы курсор был на объекте
         if (!inHand && !isThrowing)
         {
-            float maxDist = 1f;
-            float minDist = 0.95f;
+            float maxCos = 1f;
+            float minCos = 0.95f;
             float dx = tr.position.x - playerCamera.transform.position.x;
             float dy = tr.position.y - playerCamera.transform.position.y;
             float dz = tr.position.z - playerCamera.transform.position.z;
@@ -166,7 +166,7 @@ public class Object : MonoBehaviour
 
                 // cos at least 0.95 means the item lies within roughly 18 degrees of the camera's
                 // forward.
-                if (len < MAX_DISTANCE * MAX_DISTANCE && ray && cos <= maxDist && cos >= minDist)
+                if (len < MAX_DISTANCE * MAX_DISTANCE && ray && cos <= maxCos && cos >= minCos)
                 {
                     globalVariables.objectDistance = len;
                 }
@@ -181,7 +181,7 @@ public class Object : MonoBehaviour
             {
                 // An item takes over the target only when closer than the current one, so the
                 // nearest visible item wins.
-                if (len < globalVariables.objectDistance && len < MAX_DISTANCE * MAX_DISTANCE && cos <= maxDist && cos >= minDist)
+                if (len < globalVariables.objectDistance && len < MAX_DISTANCE * MAX_DISTANCE && cos <= maxCos && cos >= minCos)
                 {
                     ray = !Physics.Linecast(playerTr.position, tr.position, layerMask);
                     if (ray)

@@ -77,8 +77,8 @@ public class Shelf : MonoBehaviour
         }
 
         // константные переменные для данного скрипта
-        const float pointOne = 1;
-        const float pointTwo = 0.9f;
+        const float maxCos = 1;
+        const float minCos = 0.9f;
 
         // работа с HUD интерфейсом
         float distX = tr.position.x - playerCamera.transform.position.x;
@@ -103,7 +103,7 @@ public class Shelf : MonoBehaviour
         {
             bool raycastBool = !Physics.Linecast(playerTr.position, tr.position, layerMask);
             // Leaving range or view releases the target by writing 100.
-            if (sqrdLen < MAX_DISTANCE * MAX_DISTANCE && raycastBool && dot <= pointOne && dot >= pointTwo)
+            if (sqrdLen < MAX_DISTANCE * MAX_DISTANCE && raycastBool && dot <= maxCos && dot >= minCos)
             {
                 globalVariables.objectDistance = sqrdLen;
             }
@@ -114,7 +114,7 @@ public class Shelf : MonoBehaviour
         {
             // Claims the target only if closer than the current one, so the nearest visible object
             // wins.
-            if (sqrdLen < globalVariables.objectDistance && sqrdLen < MAX_DISTANCE * MAX_DISTANCE && dot <= pointOne && dot >= pointTwo)
+            if (sqrdLen < globalVariables.objectDistance && sqrdLen < MAX_DISTANCE * MAX_DISTANCE && dot <= maxCos && dot >= minCos)
             {
                 bool raycastBool = !Physics.Linecast(playerTr.position, tr.position, layerMask);
                 if (raycastBool)

@@ -69,8 +69,8 @@ public class Switch : MonoBehaviour
         if (!isOn)
         {
             // константные переменные для данного скрипта
-            const float pointOne = 1;
-            const float pointTwo = 0.85f;
+            const float maxCos = 1;
+            const float minCos = 0.85f;
 
             float distX = player.position.x - gameSwitch.transform.position.x;
             // Offset 1.75 compares from roughly eye height; the sign is reversed so the dot below
@@ -92,7 +92,7 @@ public class Switch : MonoBehaviour
             if (globalVariables.getObject == gameSwitch)
             {
                 bool raycastBool = !Physics.Linecast(player.position, gameSwitch.transform.position, layerMask);
-                if (sqrdLen < MAX_DISTANCE * MAX_DISTANCE && raycastBool && dot <= pointOne && dot >= pointTwo)
+                if (sqrdLen < MAX_DISTANCE * MAX_DISTANCE && raycastBool && dot <= maxCos && dot >= minCos)
                 {
                     globalVariables.objectDistance = sqrdLen;
                 }
@@ -102,7 +102,7 @@ public class Switch : MonoBehaviour
             else
             {
                 // Only off switches can be targeted; an on switch releases the target below.
-                if (sqrdLen < globalVariables.objectDistance && sqrdLen < MAX_DISTANCE * MAX_DISTANCE && dot <= pointOne && dot >= pointTwo && !Physics.Linecast(player.position, gameSwitch.transform.position, layerMask))
+                if (sqrdLen < globalVariables.objectDistance && sqrdLen < MAX_DISTANCE * MAX_DISTANCE && dot <= maxCos && dot >= minCos && !Physics.Linecast(player.position, gameSwitch.transform.position, layerMask))
                 {
                     globalVariables.getObject = gameSwitch;
                     globalVariables.objectDistance = sqrdLen;
